@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Brick : MonoBehaviour
+{
+    //store the value of a brick
+    public int points;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LoadScene : MonoBehaviour
+{
+    public string nextScene;
+
+    public void ChangeScene()
+    {
+        SceneManager.LoadScene(nextScene);
+    }
+}
