@@ -20,11 +20,11 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
-                behaviour.gameObject.SendMessage("Start");
+                behaviour.Call("Start");
             }
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
             {
-                behaviour.gameObject.SendMessage("Update");
+                behaviour.Call("Update");
                 foreach (IEnumerator routine in behaviour.coroutines.ToList())
                 {
                     if (!(routine.Current is WaitForSeconds wait && wait.until > Time.time) && !routine.MoveNext())

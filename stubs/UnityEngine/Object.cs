@@ -85,13 +85,12 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        //calls the method on each component that has it, private ones too
+        //calls the method on each component that has it
         public void SendMessage(string method, object value = null)
         {
             foreach (Component component in components.ToList())
             {
-                MethodInfo info = component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                info?.Invoke(component, info.GetParameters().Length == 0 ? null : new[] { value });
+                component.Call(method, value);
             }
         }
 
@@ -120,6 +119,13 @@ namespace UnityEngine
         public bool CompareTag(string tag)
         {
             return gameObject.tag == tag;
+        }
+
+        //calls the method if this component has it, private ones too
+        public void Call(string method, object value = null)
+        {
+            MethodInfo info = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            info?.Invoke(this, info.GetParameters().Length == 0 ? null : new[] { value });
         }
     }
 
