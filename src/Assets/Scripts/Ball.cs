@@ -29,7 +29,7 @@ public class Ball : MonoBehaviour
     public AudioSource audio;
     public int brickUpgradeCount;
     public int brickUpgradeLimit = 6;
-    public int brickSpeedUpgradePrice;
+    public int brickValueUpgradePrice;
     public int brickExtraPoints;
     public Button brickUpButton;
     public Text brickUpButtonText;
@@ -54,9 +54,9 @@ public class Ball : MonoBehaviour
         ballUpText.text = "Ball Speed " + ballUpgradeCount + "/" + ballUpgradeLimit;
         ballUpButtonText.text = "UPGRADE $" + ballSpeedUpgradePrice;
 
-        brickSpeedUpgradePrice = 30;
+        brickValueUpgradePrice = 30;
         brickUpText.text = "Brick Value " + brickUpgradeCount + "/" + brickUpgradeLimit;
-        brickUpButtonText.text = "UPGRADE $" + brickSpeedUpgradePrice;
+        brickUpButtonText.text = "UPGRADE $" + brickValueUpgradePrice;
 
         paddleMultUpgradePrice = 75;
         paddleMultUpText.text = "Paddle Multiplier " + paddleMultUpgradeCount + "/" + paddleMultUpgradeLimit;
@@ -152,7 +152,7 @@ public class Ball : MonoBehaviour
 
     public void UpgradeBrickValue()
     {
-        if (brickUpgradeCount < brickUpgradeLimit && gm.GetFunds() >= brickSpeedUpgradePrice)
+        if (brickUpgradeCount < brickUpgradeLimit && gm.GetFunds() >= brickValueUpgradePrice)
         {
             //update bricks extra points value
             brickExtraPoints += 2;
@@ -161,12 +161,12 @@ public class Ball : MonoBehaviour
             brickUpgradeCount += 1;
 
             //update funds
-            gm.SubFunds(brickSpeedUpgradePrice);
+            gm.SubFunds(brickValueUpgradePrice);
 
             //increment brick upgrade price
-            brickSpeedUpgradePrice += 10;
+            brickValueUpgradePrice += 10;
             brickUpText.text = "Brick Value " + brickUpgradeCount + "/" + brickUpgradeLimit;
-            brickUpButtonText.text = "UPGRADE $" + brickSpeedUpgradePrice;
+            brickUpButtonText.text = "UPGRADE $" + brickValueUpgradePrice;
 
             //if the player maxes out the brick value increase, disable buuton
             if (brickUpgradeCount == brickUpgradeLimit)
