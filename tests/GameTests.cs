@@ -1,13 +1,13 @@
-//one test a job of shared/jobs.md, played through the example's scenes and commands, then the rules they rest on
+//the game played through the example's scenes and commands: one test a feature, then the rules they rest on
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         File.Delete("PlayerPrefs.txt");
     }
